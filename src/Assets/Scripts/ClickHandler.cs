@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class ClickHandler : MonoBehaviour
+{
+    public void OnCLick()
+    {
+        ActiveObjectManager.instance.ActivateObject(transform.parent.gameObject);
+    }
+}
