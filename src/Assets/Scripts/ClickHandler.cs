@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 
 public class ClickHandler : MonoBehaviour
 {
-    public void OnCLick()
+    public void OnClick()
     {
         ActiveObjectManager.instance.ActivateObject(transform.parent.gameObject);
     }

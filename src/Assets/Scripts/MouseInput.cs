@@ -22,7 +22,7 @@ public class MouseInput : MonoBehaviour
             {
                 if (hit.collider.CompareTag("UsableObject"))
                 {
-                    hit.collider.GetComponent<ClickHandler>().OnCLick();
+                    hit.collider.GetComponent<ClickHandler>().OnClick();
                 }
             }
         }
