@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 public class ActiveObjectManager : MonoBehaviour
 {
     public static ActiveObjectManager instance;
-    GameObject[] childs;
+    GameObject[] children;
 
     private void Awake()
     {
@@ -14,17 +14,17 @@ public class ActiveObjectManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        childs = new GameObject[transform.childCount];
+        children = new GameObject[transform.childCount];
         for (int i = 0; i < transform.childCount; i++)
         {
-            childs[i] = transform.GetChild(i).gameObject;
+            children[i] = transform.GetChild(i).gameObject;
         }
     }
 
     public void ActivateObject(GameObject obj)
     {
 
-        foreach (GameObject child in childs)
+        foreach (GameObject child in children)
         {
             if (child != obj)
             {
@@ -37,7 +37,7 @@ public class ActiveObjectManager : MonoBehaviour
 
     public void ActivateObject()
     {
-        foreach (GameObject child in childs)
+        foreach (GameObject child in children)
         {
             child.GetComponent<ElementInput>().Deactivate();
         }
