@@ -26,7 +26,7 @@ public class ElementInput: MonoBehaviour
                         transform.Translate(Vector3.up * speed * Time.deltaTime);
                         if (transform.position.y > movementMinMax.y)
                         {
-                            transform.position = new Vector3(transform.position.x, movementMinMax.y, transform.position.z); ;
+                            transform.position = new Vector3(transform.position.x, movementMinMax.y, transform.position.z);
                         }
                     }
                     if (Input.GetKey(KeyCode.S))
@@ -34,7 +34,7 @@ public class ElementInput: MonoBehaviour
                         transform.Translate(-Vector3.up * speed * Time.deltaTime);
                         if (transform.position.y < movementMinMax.x)
                         {
-                            transform.position = new Vector3(transform.position.x, movementMinMax.x, transform.position.z); ;
+                            transform.position = new Vector3(transform.position.x, movementMinMax.x, transform.position.z);
                         }
                     }
                     break;
@@ -46,7 +46,7 @@ public class ElementInput: MonoBehaviour
                         transform.Translate(-Vector3.right * speed * Time.deltaTime);
                         if (transform.position.x < movementMinMax.x)
                         {
-                            transform.position = new Vector3(movementMinMax.x, transform.position.y, transform.position.z); ;
+                            transform.position = new Vector3(movementMinMax.x, transform.position.y, transform.position.z);
                         }
                     }
                     if (Input.GetKey(KeyCode.D))
@@ -54,7 +54,7 @@ public class ElementInput: MonoBehaviour
                         transform.Translate(Vector3.right * speed * Time.deltaTime);
                         if (transform.position.x > movementMinMax.y)
                         {
-                            transform.position = new Vector3(movementMinMax.y, transform.position.y, transform.position.z); ;
+                            transform.position = new Vector3(movementMinMax.y, transform.position.y, transform.position.z);
                         }
                     }
                     break;
